@@ -19,8 +19,8 @@ public static class Level0 {
 
 		GameObject ground = new GameObject("Ground");
 		BoxCollider groundCollider = ground.AddComponent<BoxCollider>();
-		groundCollider.center = new Vector3(0, -1, 0);
-		groundCollider.size = new Vector3(400, 2, 400);
+		groundCollider.center = new Vector3(0, -1, 30);
+		groundCollider.size = new Vector3(80, 2, 100);
 
 		GameObject munition = Engine.Prefab(new GameObject("Munition"));
 		munition.AddComponent<MunitionController>();

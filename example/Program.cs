@@ -9,6 +9,7 @@ const string usage = "commands: click X Y | swipe X1 Y1 X2 Y2 | jump | escape | 
 if (args.Contains("--touch")) Application.platform = RuntimePlatform.IPhonePlayer;
 Engine.levels[0] = Level0.Build;
 Engine.LoadLevel(0);
+Engine.Frame();
 Console.WriteLine(usage);
 
 string line;
