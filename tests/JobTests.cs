@@ -67,14 +67,11 @@ public class JobTests {
 	[Fact]
 	public void ClicksOnNothingOrOnThePlayerNeitherMoveNorFire() {
 		Load();
-		foreach (Vector3 point in new[] { new Vector3(5, 480, 0), Camera.main.WorldToScreenPoint(new Vector3(0, 1, 0)) }) {
-			Input.Click(point.x, point.y);
-			Engine.Frame();
+		// Beyond the ground's edge the ray hits nothing; (0, 1, 0) is the player's middle.
+		foreach (Vector3 point in new[] { new Vector3(-50, 0, 25), new Vector3(0, 1, 0) }) {
+			Click(point);
 			Wait(1);
-			Input.Click(point.x, point.y);
-			Engine.Frame();
-			Input.Click(point.x, point.y);
-			Engine.Frame();
+			DoubleClick(point);
 			Wait(1);
 			Assert.Equal(new Vector3(0, 0, 0).ToString(), Player.transform.position.ToString());
 			Assert.Equal(20, Shown(90));
