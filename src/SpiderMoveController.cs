@@ -42,7 +42,10 @@ public class SpiderMoveController : MonoBehaviour {
 			}
 			// 2. walk
 			else if (distance < 5.0f) {
-				rigidbody.velocity = (targetWorldPosition - pos).normalized * moveWalkSpeed;
+				// The vertical velocity is kept, so a jump made while moving is not cancelled.
+				Vector3 velocity = (targetWorldPosition - pos).normalized * moveWalkSpeed;
+				velocity.y = rigidbody.velocity.y;
+				rigidbody.velocity = velocity;
 				
 				// Determine which direction to rotate towards
 				Quaternion targetRotation = Quaternion.LookRotation(targetWorldPosition - pos);
@@ -56,7 +59,9 @@ public class SpiderMoveController : MonoBehaviour {
 			}
 			// 3. run
 			else {
-				rigidbody.velocity = (targetWorldPosition - pos).normalized * moveRunSpeed;
+				Vector3 velocity = (targetWorldPosition - pos).normalized * moveRunSpeed;
+				velocity.y = rigidbody.velocity.y;
+				rigidbody.velocity = velocity;
 				
 				// Determine which direction to rotate towards
 				Quaternion targetRotation = Quaternion.LookRotation(targetWorldPosition - pos);

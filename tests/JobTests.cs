@@ -138,6 +138,13 @@ public class JobTests {
 		Wait(2);
 		Assert.Equal(0, Player.transform.position.y, 3);
 		Assert.Equal("Idle", Player.animation.playing);
+		// A jump made while running is not cancelled by the move.
+		Click(new Vector3(0, 0, 40));
+		Wait(0.5f);
+		Input.Press(KeyCode.Space);
+		Engine.Frame();
+		Wait(0.2f);
+		Assert.True(Player.transform.position.y > 1);
 	}
 
 	[Fact]
