@@ -62,9 +62,13 @@ public class SpiderAnimationController : MonoBehaviour {
 	
 	/// <summary>
 	/// Jump stores the prior state and restores it when the jump ends; a second jump start without
-	/// an end overwrites the stored state with Jump.
+	/// an end overwrites the stored state with Jump. Once dead, jump messages are ignored, as Death
+	/// is final.
 	/// </summary>
 	private void ChangeStateToJump(bool isJumping){
+		if (state == SpiderAnimationStateEnum.SpiderAnimationState_DEATH) {
+			return;
+		}
 		if(isJumping){
 			beforeJumpState = state;
 			state = SpiderAnimationStateEnum.SpiderAnimationState_JUMP;
