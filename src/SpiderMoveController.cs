@@ -77,7 +77,8 @@ public class SpiderMoveController : MonoBehaviour {
 	
 	void StopMove() {
 		isThereAnyTarget = false;
-		rigidbody.velocity = Vector3.zero;		
+		// Only the move stops: the vertical velocity of a jump or a fall is kept.
+		rigidbody.velocity = Vector3.up * rigidbody.velocity.y;
 	}
 	
 	void DoMoveWorldLocation(Vector3 newTargetWorldPosition) {

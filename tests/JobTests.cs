@@ -129,22 +129,30 @@ public class JobTests {
 
 	[Fact]
 	public void JumpPlaysRunInTheAirAndLandsBackInItsState() {
+		void Jump() {
+			Input.Press(KeyCode.Space);
+			Engine.Frame();
+			Wait(0.2f);
+		}
 		Load();
-		Input.Press(KeyCode.Space);
-		Engine.Frame();
-		Wait(0.2f);
+		Jump();
 		Assert.True(Player.transform.position.y > 1);
 		Assert.Equal("Run", Player.animation.playing);
 		Wait(2);
 		Assert.Equal(0, Player.transform.position.y, 3);
 		Assert.Equal("Idle", Player.animation.playing);
-		// A jump made while running is not cancelled by the move.
+		// A jump made while running, or beside a biting spider, is not cancelled by the move or its stop.
 		Click(new Vector3(0, 0, 40));
 		Wait(0.5f);
-		Input.Press(KeyCode.Space);
-		Engine.Frame();
-		Wait(0.2f);
+		Jump();
 		Assert.True(Player.transform.position.y > 1);
+		Load();
+		Click(new Vector3(-10, 0, 20));
+		WaitFor(() => Find("Enemy Spider(Clone)")?.animation.playing == "Attack");
+		Wait(0.5f);
+		Jump();
+		Wait(0.2f);
+		Assert.True(Player.transform.position.y > 2);
 	}
 
 	[Fact]
