@@ -36,8 +36,7 @@ public class SpiderMoveController : MonoBehaviour {
 			// 1. arrive
 			if (distance < 0.1f) {
 				isThereAnyTarget = false;
-				// A normalized vector times zero, so the velocity is zero on arrival.
-				rigidbody.velocity = (targetWorldPosition - pos).normalized * 0.0f;
+				rigidbody.velocity = Vector3.zero;
 				transform.SendMessage("ChangeStateToIdle", SendMessageOptions.DontRequireReceiver);
 			}
 			// 2. walk
