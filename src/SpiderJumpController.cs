@@ -25,8 +25,8 @@ public class SpiderJumpController : MonoBehaviour {
 	}
 	
 	void DoJump() {
-		if (!isJumping) { // false
-			isJumping = true; // true
+		if (!isJumping) {
+			isJumping = true;
 			transform.SendMessage("ChangeStateToJump", isJumping, SendMessageOptions.DontRequireReceiver);
 			// Replaces the whole velocity, so any horizontal movement is cleared at takeoff.
 			gameObject.rigidbody.velocity = Vector3.up * fireUpVelocity;
