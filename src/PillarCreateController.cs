@@ -32,7 +32,7 @@ public class PillarCreateController : MonoBehaviour {
 				
 				if(null == prefabInstance[i]){
 					
-					GameObject temp = (GameObject)Instantiate(prefab);
+					GameObject instance = (GameObject)Instantiate(prefab);
 					
 					for(int j=0; j<targetObject.Length; j++){
 						
@@ -48,14 +48,14 @@ public class PillarCreateController : MonoBehaviour {
 							
 							destination.y = -0.02f;
 							
-							temp.transform.position = destination;
+							instance.transform.position = destination;
 							
-							temp.rigidbody.MovePosition(destination);
+							instance.rigidbody.MovePosition(destination);
 							break;
 						}
 					}
 					
-					prefabInstance[i] = temp;
+					prefabInstance[i] = instance;
 					// Restarting the timer here spaces spawns one delay apart; the break fills
 					// only one slot per period.
 					timerForCreate = Time.time;

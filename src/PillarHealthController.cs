@@ -34,9 +34,9 @@ public class PillarHealthController : MonoBehaviour {
 		
 		// Distance from the camera's near plane, used to shrink the bar as the pillar gets
 		// farther; at 60 units the factor is 0.5.
-		Vector3 temp = Camera.main.ScreenToWorldPoint(new Vector3(transform.position.x, transform.position.y, Camera.main.nearClipPlane));
+		Vector3 nearPlanePoint = Camera.main.ScreenToWorldPoint(new Vector3(transform.position.x, transform.position.y, Camera.main.nearClipPlane));
 		
-		float distance = (Vector3.Distance(transform.position, temp));
+		float distance = Vector3.Distance(transform.position, nearPlanePoint);
 		
 		if (distance < 100.0f) {
 			

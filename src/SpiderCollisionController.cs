@@ -21,8 +21,8 @@ public class SpiderCollisionController : MonoBehaviour {
 		SpiderHealthController spiderHealthController = info.gameObject.GetComponent<SpiderHealthController>();
 
 		if (pillarHealthController) {
-			SpiderHealthController munitionOwnerHealthController = GetComponent<SpiderHealthController>();
-			if(munitionOwnerHealthController && munitionOwnerHealthController.isAlly != pillarHealthController.isAlly){
+			SpiderHealthController ownHealthController = GetComponent<SpiderHealthController>();
+			if(ownHealthController && ownHealthController.isAlly != pillarHealthController.isAlly){
 				SpiderAttackController spiderAttackController = GetComponent<SpiderAttackController>();
 				if(spiderAttackController && !spiderAttackController.isAttacking){
 					
@@ -30,9 +30,9 @@ public class SpiderCollisionController : MonoBehaviour {
 					
 					// Raw difference of yaw angles with no wrap, so headings either side of 0/360
 					// give about 360 and count as outside the cone.
-					float myScaler = rotate.eulerAngles.y - this.gameObject.transform.rotation.eulerAngles.y;
+					float yawDifference = rotate.eulerAngles.y - this.gameObject.transform.rotation.eulerAngles.y;
 					
-					if(myScaler < 30 && myScaler > -30){
+					if(yawDifference < 30 && yawDifference > -30){
 						transform.SendMessage ("DoAttack", info.gameObject, SendMessageOptions.DontRequireReceiver);
 					}else{
 						transform.SendMessage ("DoMoveWorldLocation", info.gameObject.transform.position, SendMessageOptions.DontRequireReceiver);
@@ -40,16 +40,16 @@ public class SpiderCollisionController : MonoBehaviour {
 				}
 			}
 		}else if (spiderHealthController) {
-			SpiderHealthController munitionOwnerHealthController = GetComponent<SpiderHealthController>();
-			if(munitionOwnerHealthController && munitionOwnerHealthController.isAlly != spiderHealthController.isAlly){
+			SpiderHealthController ownHealthController = GetComponent<SpiderHealthController>();
+			if(ownHealthController && ownHealthController.isAlly != spiderHealthController.isAlly){
 				SpiderAttackController spiderAttackController = GetComponent<SpiderAttackController>();
 				if(spiderAttackController && !spiderAttackController.isAttacking){
 					
 					Quaternion rotate = Quaternion.LookRotation(info.gameObject.transform.position - this.gameObject.transform.position);
 					
-					float myScaler = rotate.eulerAngles.y - this.gameObject.transform.rotation.eulerAngles.y;
+					float yawDifference = rotate.eulerAngles.y - this.gameObject.transform.rotation.eulerAngles.y;
 					
-					if(myScaler < 30 && myScaler > -30){
+					if(yawDifference < 30 && yawDifference > -30){
 						transform.SendMessage ("DoAttack", info.gameObject, SendMessageOptions.DontRequireReceiver);
 					}else{
 						transform.SendMessage ("DoMoveWorldLocation", info.gameObject.transform.position, SendMessageOptions.DontRequireReceiver);

@@ -45,7 +45,7 @@ public class SpiderFireController : MonoBehaviour {
 			Vector3 spawnPosition;
 			Quaternion spawnRotate;
 			Vector3 spawnDirection;
-			GameObject gameObjectTemp;
+			GameObject munition;
 			MunitionController munitionController;
 			if (Physics.Raycast(origin, (end - origin).normalized, out hitFire, maxMunitionRayDistance) && hitFire.collider.gameObject != this.gameObject) {
 				
@@ -61,15 +61,15 @@ public class SpiderFireController : MonoBehaviour {
 				
 				// The shot spawns munitionFireDistance ahead so it does not begin inside the
 				// shooter; the 90 degree pitch lays the model along its path.
-				gameObjectTemp = (GameObject)Instantiate(prefabMunition, spawnPosition + spawnDirection.normalized * munitionFireDistance, Quaternion.Euler(90f, spawnRotate.eulerAngles.y, 0));
+				munition = (GameObject)Instantiate(prefabMunition, spawnPosition + spawnDirection.normalized * munitionFireDistance, Quaternion.Euler(90f, spawnRotate.eulerAngles.y, 0));
 				
-				munitionController = gameObjectTemp.GetComponent<MunitionController>();
+				munitionController = munition.GetComponent<MunitionController>();
 				munitionController.owner = this.gameObject;
 				
-				gameObjectTemp.rigidbody.velocity = (destination - spawnPosition + spawnDirection.normalized * munitionFireDistance).normalized * munitionFireSpeed;
+				munition.rigidbody.velocity = (destination - spawnPosition + spawnDirection.normalized * munitionFireDistance).normalized * munitionFireSpeed;
 				
 				// A miss is cleaned up after 4 seconds.
-				Destroy(gameObjectTemp.gameObject, 4f);
+				Destroy(munition, 4f);
 				
 				// Ammo is spent only when the ray hit something other than this spider.
 				munitionCount--;

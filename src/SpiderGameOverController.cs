@@ -20,22 +20,22 @@ public class SpiderGameOverController : MonoBehaviour {
 	/// remains. An empty array counts as all destroyed.
 	/// </summary>
 	void OnGUI(){
-		bool listContainNull = true;
+		bool allTargetsDestroyed = true;
 		
 		for(int i=0; i<targetObject.Length; i++){
 			if(targetObject[i]){
-				listContainNull = false;
+				allTargetsDestroyed = false;
 			}
 		}
 		
-		bool ownObjectListContainNull = true;
+		bool allOwnObjectsDestroyed = true;
 		for(int i=0; i<ownObject.Length; i++){
 			if(ownObject[i]){
-				ownObjectListContainNull = false;
+				allOwnObjectsDestroyed = false;
 			}
 		}
 		
-		if (listContainNull) {
+		if (allTargetsDestroyed) {
 			GUI.Box (new Rect (400, 300, 750, 600), "<size=40><color=green>You are Conqueror...</color></size>");
 			if (GUI.Button (new Rect (500, 500, 200, 200), "<size=40><color=yellow>Play Again</color></size>")) {	
 				Application.LoadLevel (0);
@@ -43,7 +43,7 @@ public class SpiderGameOverController : MonoBehaviour {
 			if (GUI.Button (new Rect (850, 500, 200, 200), "<size=40><color=yellow>Exit</color></size>")) {	
 				Application.Quit();
 			}
-		}else if(ownObjectListContainNull){
+		}else if(allOwnObjectsDestroyed){
 			GUI.Box (new Rect (400, 300, 750, 600), "<size=40><color=red>You are Defeated...</color></size>");
 			if (GUI.Button (new Rect (500, 500, 200, 200), "<size=40><color=yellow>Play Again</color></size>")) {	
 				Application.LoadLevel (0);

@@ -55,9 +55,9 @@ public class SpiderHealthController : MonoBehaviour {
 			}
 		} else {
 			
-			Vector3 temp = Camera.main.ScreenToWorldPoint(new Vector3(transform.position.x, transform.position.y, Camera.main.nearClipPlane));
+			Vector3 nearPlanePoint = Camera.main.ScreenToWorldPoint(new Vector3(transform.position.x, transform.position.y, Camera.main.nearClipPlane));
 			
-			float distance = (Vector3.Distance(transform.position, temp));
+			float distance = Vector3.Distance(transform.position, nearPlanePoint);
 			
 			if (distance < 100.0f) {
 				
